@@ -119,7 +119,6 @@ namespace Danmaku
             foreach (PlayerBullet b in playerBullets)
             {
                 b.Update(gameTime);
-                if (b.Dispose) pbulletsToDelete.Add(b);
             }
             List<Enemy> enemiesToDelete = new List<Enemy>();
             foreach (Enemy e in enemies)
@@ -134,6 +133,10 @@ namespace Danmaku
                 }
                 if (e.Dispose) enemiesToDelete.Add(e);
             }
+            // Player bullets are collected after the enemy loop, so a bullet that hit leaves this
+            // frame and cannot hit again on the next.
+            foreach (PlayerBullet b in playerBullets)
+                if (b.Dispose) pbulletsToDelete.Add(b);
 
             List<PowerupChip> pusToDelete = new List<PowerupChip>();
             foreach (PowerupChip p in powerups)
