@@ -128,8 +128,8 @@ namespace Danmaku
                 {
                     // TestCollision already runs the enemy's own onCollision, so each hit costs it
                     // one health, and the bullet is then disposed. A player bullet disposed this
-                    // frame is still tested against later enemies in the same loop.
-                    if (e.TestCollision(pb)) pb.onCollision(e);
+                    // frame is skipped, so it hits no later enemy in the same loop.
+                    if (!pb.Dispose && e.TestCollision(pb)) pb.onCollision(e);
                 }
                 if (e.Dispose) enemiesToDelete.Add(e);
             }

@@ -125,6 +125,14 @@ namespace Danmaku.Tests
             Assert.Equal(0, Manager.EnemyCount);
             Assert.Equal(5, Manager.EntityCount);
             Assert.Equal(200, player.score);
+
+            // A shot over two enemies is spent on the first and leaves the second alone.
+            Manager.Clear();
+            Manager.AddEnemy(new Enemy(TextureManager.Instance.Get("enemy01"), pos, 1, new BulletPattern(pos)));
+            Manager.AddEnemy(new Enemy(TextureManager.Instance.Get("enemy01"), pos, 1, new BulletPattern(pos)));
+            Manager.AddPlayerBullet(new PlayerBullet(new Vector2(100, 116)));
+            Manager.Update(At(400));
+            Assert.Equal(1, Manager.EnemyCount);
         }
 
         [Fact]
