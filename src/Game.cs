@@ -25,6 +25,7 @@ namespace Danmaku
         SpriteFont general;
 
         State state;
+        KeyboardState previous;
         bool isCountdown;
         int countDown;
         double countDownTimer;
@@ -137,9 +138,10 @@ namespace Danmaku
 
             //toggle fullscreen
             current = Keyboard.GetState();
-            // This is checked every frame, so holding F toggles fullscreen repeatedly.
-            if (current.IsKeyDown(Keys.F))
+            // Only the frame that F goes down in toggles, so holding F toggles fullscreen once.
+            if (current.IsKeyDown(Keys.F) && previous.IsKeyUp(Keys.F))
                 graphics.ToggleFullScreen();
+            previous = current;
 
 
 

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 using static Danmaku.Tests.GameFixture;
 
@@ -200,7 +203,7 @@ namespace Danmaku.Tests
         }
 
         [Fact]
-        public void AFrameWithNoKeyHeldNeitherTogglesFullscreenNorQuits()
+        public void FTogglesFullscreenOncePerPressAndAFrameWithNoKeyNeitherTogglesNorQuits()
         {
             GraphicsDeviceManager graphics = (GraphicsDeviceManager)game.Services.GetService(typeof(IGraphicsDeviceManager));
             Assert.False(graphics.IsFullScreen);
@@ -208,6 +211,22 @@ namespace Danmaku.Tests
             game.Exiting += (sender, args) => exiting = true;
             game.RunOneFrame();
             Assert.False(exiting);
+            Assert.False(graphics.IsFullScreen);
+
+            // Keyboard.GetState reads this list of the keys the window holds down. With a variable
+            // time step each frame runs one update.
+            game.IsFixedTimeStep = false;
+            List<Keys> held = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            held.Add(Keys.F);
+            game.RunOneFrame();
+            game.RunOneFrame();
+            held.Remove(Keys.F);
+            game.RunOneFrame();
+            Assert.True(graphics.IsFullScreen);
+            held.Add(Keys.F);
+            game.RunOneFrame();
+            held.Remove(Keys.F);
+            game.IsFixedTimeStep = true;
             Assert.False(graphics.IsFullScreen);
         }
     }
