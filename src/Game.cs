@@ -52,14 +52,13 @@ namespace Danmaku
         protected override void Initialize()
         {
             Window.Title = "daZe: Trials";
-            base.Initialize();
-            // The back buffer size is applied after base.Initialize, which runs LoadContent;
-            // BackgroundScroller is therefore built from the viewport height before this resize
-            // takes effect.
+            // The back buffer size is applied before base.Initialize, which runs LoadContent, so
+            // BackgroundScroller is built from the 720 pixel viewport height.
             graphics.PreferredBackBufferWidth = 1280;
             graphics.PreferredBackBufferHeight = 720;
 
             graphics.ApplyChanges();
+            base.Initialize();
             entityManager = EntityManager.Instance;
 
         }
