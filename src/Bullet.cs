@@ -39,7 +39,6 @@ namespace Danmaku
         {
             pos.X += deltaX;
             pos.Y += deltaY;
-            Vector2 screenPos = Game.toScreen(pos);
             //if off screen, delete
             if (pos.X < (-1 * texture.Width) || pos.X > 640 + texture.Width || pos.Y < (-1 * texture.Height) || pos.Y > 720 + texture.Height)
             {

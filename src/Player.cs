@@ -14,7 +14,7 @@ namespace Danmaku
 
         public Texture2D Sprite { get { return texture; } }
 
-        public Player.PState State;
+        public PState State;
         private bool isDead;
         private double deathTime;
         private int deathFlicker;

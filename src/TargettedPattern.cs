@@ -35,7 +35,7 @@ namespace Danmaku
                 // Atan2 is given (dx, dy), which measures the angle from the down direction.
                 // Negating it and adding 90 turns it into Bullet's convention of 0 pointing right
                 // and 90 pointing down; e.g. a player straight below gives 0 + 90 = 90.
-                angle = -1 * MathHelper.ToDegrees((float)Math.Atan2((double)(EntityManager.Instance.Player.pos.X - pos.X), (double)(EntityManager.Instance.Player.pos.Y - pos.Y))) + 90;
+                angle = -1 * MathHelper.ToDegrees((float)Math.Atan2(EntityManager.Instance.Player.pos.X - pos.X, EntityManager.Instance.Player.pos.Y - pos.Y)) + 90;
                 Bullet temp = new Bullet(TextureManager.Instance.Get("bullet_blue_round"), pos, angle, 8);
                 EntityManager.Instance.AddBullet(temp);
 
