@@ -4,7 +4,7 @@ using static Danmaku.Tests.GameFixture;
 
 namespace Danmaku.Tests
 {
-    /// <summary>The rules the jobs rest on: collision, the bullet patterns and bullets leaving.</summary>
+    /// <summary>The rules that gameplay rests on: collision, the bullet patterns and bullets leaving.</summary>
     [Collection("Game")]
     public class RuleTests
     {

@@ -8,14 +8,14 @@ using static Danmaku.Tests.GameFixture;
 
 namespace Danmaku.Tests
 {
-    /// <summary>One short test for each job of the game, through the code the game runs for it.</summary>
+    /// <summary>One short test for each thing a player does, through the code the game runs for it.</summary>
     [Collection("Game")]
-    public class JobTests
+    public class GameplayTests
     {
         readonly Game game;
         EntityManager Manager => EntityManager.Instance;
 
-        public JobTests(GameFixture fixture)
+        public GameplayTests(GameFixture fixture)
         {
             game = fixture.Game;
         }
